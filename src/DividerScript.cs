@@ -1,0 +1,88 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A beam splitter. Side-face normals from the mesh give the directions Beam sends split beams
+/// along.
+/// </summary>
+public class DividerScript : MonoBehaviour {
+
+	Mesh me;
+	public List<Vector3> normals = new List<Vector3>();
+	public List<Transform> normalPoints = new List<Transform>();
+
+	void Start () {
+
+		// The collected normals are in mesh space. Beam turns them with transform.rotation before
+		// use.
+		me = GetComponent<MeshFilter>().mesh;
+		me.RecalculateNormals();
+
+		for(int i = 0; i < me.normals.Length; i++)
+		{
+			Vector3 n = me.normals[i];
+			// Only normals with z == 0 are kept, so only faces parallel to the Z axis count. The
+			// list keeps vertex order with duplicates dropped, and Beam takes the first matching
+			// entries.
+			if(n.z == 0)
+			{
+				if(normals.IndexOf(n) == -1)
+				{
+					normals.Add(n);
+				}
+			}
+		}
+	}
+
+	Vector3 VerticesMiddle (int a, int b, int c) {
+		return (me.vertices[a] + me.vertices[b] + me.vertices[c]) / 3;
+	}
+
+	public void ResetDivider () {
+		// Moves the parent under the level's "Dividers" object and resets its scale and local
+		// position.
+		transform.parent.transform.parent = Singleton<LevelUtils>.Instance.levelParent.FindChild ("Dividers");
+		transform.parent.transform.localScale = Vector3.one;
+		transform.parent.transform.localPosition = Vector3.zero;
+	}
+
+	#region Copy
+
+	/// <summary>
+	/// Ten '/'-separated fields: parent position x, y, z, parent Euler x, y, z, scale x written
+	/// three times, then local z. FromString reads them in the same order, for example
+	/// "1/2/0/0/0/90/1/1/1/0".
+	/// </summary>
+	public override string ToString () {
+		return 
+			transform.parent.localPosition.x + "/" + transform.parent.localPosition.y + "/" + transform.parent.localPosition.z + "/" +
+				transform.parent.localRotation.eulerAngles.x + "/" + transform.parent.localRotation.eulerAngles.y + "/" + transform.parent.localRotation.eulerAngles.z + "/" + 
+				transform.localScale.x + "/" + transform.localScale.x + "/" + transform.localScale.x 
+				+ "/" + transform.localPosition.z;
+	}
+
+	public void FromString (string s) {
+		string[] tab = s.Split ('/');
+		
+		Vector3 pos = new Vector3 (float.Parse (tab [0]), float.Parse (tab [1]), float.Parse (tab [2]));
+		Vector3 rot = new Vector3 (float.Parse (tab [3]), float.Parse (tab [4]), float.Parse (tab [5]));
+		Vector3 sca = new Vector3 (float.Parse (tab [6]), float.Parse (tab [7]), float.Parse (tab [8]));
+		float dep = float.Parse(tab [9]);
+		
+		Transform tr = transform;
+		
+		tr.parent.parent = Singleton<LevelUtils>.Instance.levelParent.FindChild ("Dividers");
+		tr.parent.localPosition = pos;
+		tr.parent.localRotation = Quaternion.Euler (rot);
+		tr.localScale = sca;
+		
+		Vector3 localPos = tr.localPosition;
+		localPos.z = dep;
+		localPos.x = 0;
+		localPos.z = 0;
+		tr.localPosition = localPos;
+	}
+	#endregion
+	
+	
+}
