@@ -28,6 +28,7 @@ public class BeamScript : MonoBehaviour {
 
 		mLine.SetPosition(0, enter.position + Vector3.back);
 		mLine.SetPosition(1, exit.position + Vector3.back);
+		UpdateNodeListFromBeam(enter, exit);
 	}
 
 	#region Pool

@@ -79,7 +79,7 @@ public class DividerScript : MonoBehaviour {
 		Vector3 localPos = tr.localPosition;
 		localPos.z = dep;
 		localPos.x = 0;
-		localPos.z = 0;
+		localPos.y = 0;
 		tr.localPosition = localPos;
 	}
 	#endregion
