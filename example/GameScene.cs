@@ -90,7 +90,7 @@ public static class GameScene
 				b.backgroundSprite = Add<UISprite>("Background", b.transform);
 				b.lockSprite = Add<UISprite>("Lock", b.transform);
 				b.isNewSprite = Add<UISprite>("IsNew", b.transform);
-				b.col = b.gameObject.AddComponent<BoxCollider>();
+				b.isNewSprite.enabled = false;
 				button.categ.buttons.Add(b);
 			}
 		}

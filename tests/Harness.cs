@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,8 @@ using Xunit;
 /// <summary>The one scene that every test plays in, built once as the start builds it.</summary>
 public static class Play
 {
-	static Play() { GameScene.Build(); }
+	[ModuleInitializer]
+	internal static void Build() { GameScene.Build(); }
 
 	/// <summary>Runs the start's commands; each must be readable.</summary>
 	public static void Run(params string[] lines)

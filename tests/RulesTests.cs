@@ -19,7 +19,6 @@ public class RulesTests
 	[Fact]
 	public void PoolMakesRecyclesAndDestroysItems()
 	{
-		Play.Run("wait 0");
 		GameObject prefab = new GameObject("Item");
 		prefab.AddComponent<PoolItem>();
 		prefab.AddComponent<Recorder>();

@@ -106,7 +106,7 @@ namespace UnityEngine
 		{
 			double d = r * 180.0 / Math.PI % 360.0;
 			if (d < 0) d += 360.0;
-			return d >= 359.9999 ? 0f : (float)d;
+			return d >= 359.9999 ? 0f : (float)d + 0f;
 		}
 		public static Quaternion LookRotation(Vector3 forward)
 		{
