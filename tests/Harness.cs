@@ -20,12 +20,14 @@ public static class Play
 	}
 
 	/// <summary>What the game prints while it runs the commands.</summary>
-	public static string Output(params string[] lines)
+	public static string Output(params string[] lines) { return Output(() => Run(lines)); }
+
+	public static string Output(Action play)
 	{
 		TextWriter old = Console.Out;
 		StringWriter w = new StringWriter();
 		Console.SetOut(w);
-		try { Run(lines); } finally { Console.SetOut(old); }
+		try { play(); } finally { Console.SetOut(old); }
 		return w.ToString();
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -25,11 +24,7 @@ public class LevelTests
 
 	static string Load(string[] nodes, string[] lasers, string[] beams, string[] mirrors = null, string[] portals = null, string[] dividers = null)
 	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { Play.Load(nodes, lasers, beams, mirrors, portals, dividers); } finally { Console.SetOut(old); }
-		return w.ToString();
+		return Play.Output(() => Play.Load(nodes, lasers, beams, mirrors, portals, dividers));
 	}
 
 	static void Touch(string phase, float x, float y, float wait = 0.02f)
