@@ -178,8 +178,9 @@ public static class GameScene
 		float x, y, seconds;
 		NumberStyles f = NumberStyles.Float;
 		CultureInfo inv = CultureInfo.InvariantCulture;
-		if (w.Length == 3 && w[0] == "send" && GameObject.Find(w[1]) != null)
-			GameObject.Find(w[1]).SendMessage(w[2]);
+		GameObject target = w.Length == 3 && w[0] == "send" ? GameObject.Find(w[1]) : null;
+		if (target != null)
+			target.SendMessage(w[2]);
 		else if (w.Length == 4 && w[0] == "touch" && Enum.TryParse(w[1], out phase) && float.TryParse(w[2], f, inv, out x) && float.TryParse(w[3], f, inv, out y))
 			Input.touches.Add(new Touch { phase = phase, position = new Vector2(x, y) });
 		else if (w.Length == 2 && w[0] == "key" && Enum.TryParse(w[1], out key))

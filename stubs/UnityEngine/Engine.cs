@@ -235,7 +235,7 @@ namespace UnityEngine
 						b.awoken = true;
 						Invoke(b, "Awake");
 					}
-					bool live = b.enabled && o.activeInHierarchy && !b.destroyed;
+					bool live = b.enabled && o.activeInHierarchy;
 					if (live == b.live) continue;
 					b.live = live;
 					Invoke(b, live ? "OnEnable" : "OnDisable");
@@ -331,7 +331,7 @@ namespace UnityEngine
 			while ((pending = Live().Where(b => !b.started).ToList()).Count > 0)
 				foreach (Behaviour b in pending) if (b.live && !b.started) { b.started = true; Invoke(b, "Start"); }
 			foreach (string message in new[] { "Update", "LateUpdate" })
-				foreach (Behaviour b in Live()) if (b.live && b.started && !b.destroyed) Invoke(b, message);
+				foreach (Behaviour b in Live()) if (b.live && b.started) Invoke(b, message);
 		}
 	}
 
