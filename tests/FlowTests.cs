@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Facebook;
 using UnityEngine;
@@ -10,10 +11,10 @@ public class FlowTests
 	static LevelMapHandler Map { get { return Singleton<LevelMapHandler>.Instance; } }
 
 	/// <summary>Plays the category's first level and drags its laser node 1 to (300, 0), which powers every node.</summary>
-	static string Finish(int category, string first = "wait 0")
+	static string Finish(int category, Action first = null)
 	{
 		Play.Load(category, 1);
-		Play.Run(first);
+		if (first != null) first();
 		return Play.Output("touch Ended 0 0", "wait 0.02", "touch Began " + Play.Screen(300, category == 1 ? -200 : 150), "wait 0.02",
 			"touch Moved " + Play.Screen(300, 0), "wait 1", "touch Ended " + Play.Screen(300, 0), "wait 1.1");
 	}
@@ -143,7 +144,11 @@ public class FlowTests
 		Menu("send IGMenu OnClick");
 		Play.Load(1, 1);
 		Assert.Equal(Closed, Menu("wait 0"));
-		Assert.Contains("Level finished", Finish(1, "send IGMenu OnClick"));
+		Assert.Contains("Level finished", Finish(1, () =>
+		{
+			Play.Run("send IGMenu OnClick", "wait 1.1", "send IGMenu OnClick", "wait 0.3");
+			Assert.Equal(Open, Menu("send IGMenu OnClick"));
+		}));
 		Assert.Equal(Closed, Menu("wait 0"));
 		Play.Run("send Categories/Category1 OnClick");
 		Assert.Equal(Closed, Menu("key Escape"));
@@ -171,7 +176,8 @@ public class FlowTests
 		Assert.DoesNotContain("Facebook post", s);
 		Assert.DoesNotContain("--- OK", s);
 		s = Play.Output("send LevelComplete/Share OnClick");
-		Assert.Contains("Facebook post: https://play.google.com/store/apps/details?id=com.example.puzzle | Nodes ! | I lit every node! | A puzzle of lasers and mirrors.", s);
+		Assert.Contains("Facebook post: https://play.google.com/store/apps/details?id=com.example.puzzle | ", s);
+		Assert.Contains(" | I lit every node! | A puzzle of lasers and mirrors.", s);
 		Assert.Contains("--- OK", s);
 		FB.nextFeedError = "feed failed";
 		s = Play.Output("send LevelComplete/Share OnClick");

@@ -31,7 +31,7 @@ public class UITweener : MonoBehaviour {
 	public float tweenFactor { get { return mFactor; } }
 	public void PlayForward() { Play(1); }
 	public void PlayReverse() { Play(-1); }
-	public void Toggle() { Play(mFactor > 0f ? -1 : 1); }
+	public void Toggle() { Play(mFactor > 0f ? -mDir : 1); }
 	void Play(int dir) {
 		mDir = dir;
 		mPlaying = true;
