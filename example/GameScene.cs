@@ -99,7 +99,7 @@ public static class GameScene
 		GamePanelHandler game = Add<GamePanelHandler>("Game", ui);
 		game.mPanel = game.gameObject.AddComponent<UIPanel>();
 		Transform level = Add<LevelUtils>("Level", game.transform).levelParent = game.transform.FindChild("Level");
-		foreach (string container in new[] { "Nodes", "LaserNodes", "LaserBeams", "Mirrors", "Portals", "Dividers" })
+		foreach (string container in LevelUtils.containers)
 			Add(container, level);
 
 		IGMenuButton menu = Add<IGMenuButton>("IGMenu", ui);

@@ -4,7 +4,7 @@ public class LevelUtils : Singleton<LevelUtils> {
 
 	public Transform levelParent;
 
-	static string[] containers = { "Nodes", "LaserNodes", "LaserBeams", "Mirrors", "Portals", "Dividers" };
+	public static readonly string[] containers = { "Nodes", "LaserNodes", "LaserBeams", "Mirrors", "Portals", "Dividers" };
 
 	/// <summary>
 	/// Destroys everything inside the containers and keeps the containers.
