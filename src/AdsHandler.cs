@@ -20,8 +20,8 @@ public class AdsHandler : Singleton<AdsHandler> {
 	#region Initialization
 	void Awake () {
 
-		// A component disabled in Awake never gets Start, so banner and inter are only created
-		// when showAds is true.
+		// A component disabled in Awake never gets Start, so banner and inter are only created,
+		// and the level events only listened to, when showAds is true.
 		if(!showAds)
 		{
 			enabled = false;
@@ -39,11 +39,11 @@ public class AdsHandler : Singleton<AdsHandler> {
 			}
 
 			
+			GameEventHandler.AddEventListener(GameEventHandler.GameEvent.OnLevelFinished, OnLevelFinished);
+			GameEventHandler.AddEventListener(GameEventHandler.GameEvent.OnEndLevelMenuQuit, OnEndLevelMenuQuit);
 		}
 		
 		
-		GameEventHandler.AddEventListener(GameEventHandler.GameEvent.OnLevelFinished, OnLevelFinished);
-		GameEventHandler.AddEventListener(GameEventHandler.GameEvent.OnEndLevelMenuQuit, OnEndLevelMenuQuit);
 	
 	}
 	

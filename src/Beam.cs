@@ -102,6 +102,10 @@ public class Beam : MonoBehaviour {
 
 	void Update () {
 		
+		// OnDisable destroys the line and Start runs only once, so a beam enabled again draws a new one.
+		if (beam == null)
+			Start ();
+
 		// Updatint the points of the beam (enter and exit can move)
 		beam.points3 = new Vector3[] { enter.position - Vector3.back, exit.position - Vector3.back};
 

@@ -52,7 +52,7 @@ public class InputScript : Singleton<InputScript> {
 				if (Physics.Raycast(r, out hit) && hit.collider.tag == "LaserNode") {
 					laserNodesSelected[i] = hit.collider.GetComponent<LaserNode>();
 				}
-	    	} else if(touch.phase == TouchPhase.Ended && laserNodesSelected[i] != null){
+	    	} else if((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && laserNodesSelected[i] != null){
 				laserNodesSelected[i] = null;
 			} else if (touch.phase == TouchPhase.Moved && laserNodesSelected[i] != null){
 					// Only the target is set; LaserNode moves toward it each frame.

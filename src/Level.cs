@@ -43,9 +43,13 @@ public class Level : ScriptableObject {
 			int ind2 = int.Parse(spl[1]);
 
 			
-			// A -1 index is logged, but the next line still uses it and throws.
+			// A beam with a -1 index is logged and left out.
 			if(ind1 == -1 || ind2 == -1)
+			{
 				QUATATRA.LogError("Level - Incorrect beam syntax !");
+				Destroy(b.gameObject);
+				continue;
+			}
 			
 			b.LoadBeam(ll[ind1], ll[ind2]);
 		}

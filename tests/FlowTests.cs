@@ -169,6 +169,17 @@ public class FlowTests
 	}
 
 	[Fact]
+	public void WithAdsOffFinishingAndLeavingALevelShowNoAd()
+	{
+		GameObject off = new GameObject("AdsOff");
+		off.AddComponent<AdsHandler>();
+		try {
+			Assert.Contains("Level finished", Finish(1));
+			Assert.Contains("Banner hidden", Play.Output("send LevelComplete/Next OnClick"));
+		} finally { off.SetActive(false); }
+	}
+
+	[Fact]
 	public void SharingLogsInPostsAndReportsOkOnlyWhenBothSucceed()
 	{
 		FB.refuseNextLogin = true;

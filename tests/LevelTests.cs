@@ -72,6 +72,12 @@ public class LevelTests
 		Touch("Moved", -100, -200, 0.5f);
 		Touch("Ended", -100, -200);
 		Assert.Equal(A("176/150", "-300/-200"), At<LaserNode>("LaserNodes"));
+		Touch("Began", 176, 150);
+		Touch("Canceled", 176, 150);
+		Touch("Began", 0, -300);
+		Touch("Moved", 0, -250, 0.5f);
+		Touch("Ended", 0, -250);
+		Assert.Equal(A("176/150", "-300/-200"), At<LaserNode>("LaserNodes"));
 	}
 
 	[Fact]
@@ -83,6 +89,10 @@ public class LevelTests
 		try {
 			Load(A("0/0/0", "0/300/0"), lz, b);
 			Assert.Equal(new[] { 1, 0 }, Powers());
+			GameObject beam = Play.Loaded<Beam>("LaserBeams")[0].gameObject;
+			beam.SetActive(false);
+			beam.SetActive(true);
+			Assert.Contains("Beam_", Play.Output("wait 0.05"));
 			Assert.Contains("unlocked: mirror7", Load(A("0/200/0", "150/0/0"), lz, b, A("0/0/0/0/0/45/200/20/100/True")));
 			Assert.Equal(new[] { 1, 0 }, Powers());
 			Load(A("-150/0/0", "150/0/0"), lz, b, A("0/0/0/0/0/0/20/200/100/False"));
