@@ -182,10 +182,10 @@ public class Beam : MonoBehaviour {
 			c.a = 0.2f;
 			colors [colors.Count - 1] = c;
 
-			RaycastHit ray;
+			RaycastHit hitInfo;
 
-			if (Physics.Raycast (beam, out ray, maxDistance)) {
-				points.Add (ray.point);
+			if (Physics.Raycast (beam, out hitInfo, maxDistance)) {
+				points.Add (hitInfo.point);
 			} else {
 				points.Add(beam.GetPoint(maxDistance));
 			}
@@ -329,19 +329,19 @@ public class Beam : MonoBehaviour {
 				Vector3 normal1 = Vector3.zero, normal2 = Vector3.zero;
 				Vector3 n1 = Vector3.zero, n2 = Vector3.zero;
 
-				Vector3 foo = Vector3.zero;
+				Vector3 worldNormal = Vector3.zero;
 				// The first two mesh normals that differ from the struck face become the two
 				// outgoing directions. If fewer exist, normal2 stays zero.
 				for(int j = 0; j < d.normals.Count; j++)
 				{
-					foo = ((d.transform.rotation * d.normals[(j)]));
+					worldNormal = d.transform.rotation * d.normals[j];
 					
-					if (foo != rayCastHit.normal) {
+					if (worldNormal != rayCastHit.normal) {
 						if (normal1 == Vector3.zero) {
-							normal1 = foo;
+							normal1 = worldNormal;
 							n1 = d.normalPoints[j].position;
 						} else {
-							normal2 = foo;
+							normal2 = worldNormal;
 							n2 = d.normalPoints[j].position;
 							break;
 						}
@@ -406,20 +406,20 @@ public class Beam : MonoBehaviour {
 	/// Insertion sort by squared distance from the ray origin. The strict &lt; keeps equal-distance
 	/// hits in RaycastAll order.
 	/// </summary>
-	RaycastHit[] SortRaycastHits (Ray r, RaycastHit[] rays) {
+	RaycastHit[] SortRaycastHits (Ray r, RaycastHit[] unsortedHits) {
 		List<RaycastHit> hits = new List<RaycastHit>();
-		for (int i = 0; i < rays.Length; i++) {
+		for (int i = 0; i < unsortedHits.Length; i++) {
 			bool hasNotBeenInsert = true;
 			for (int j = 0; j < hits.Count; j++) {
-				if((rays[i].point - r.origin).sqrMagnitude < (hits[j].point - r.origin).sqrMagnitude)
+				if((unsortedHits[i].point - r.origin).sqrMagnitude < (hits[j].point - r.origin).sqrMagnitude)
 				{
-					hits.Insert(j, rays[i]);
+					hits.Insert(j, unsortedHits[i]);
 					hasNotBeenInsert = false;
 					break;
 				}
 			}
 			if(hasNotBeenInsert)
-				hits.Add(rays[i]);
+				hits.Add(unsortedHits[i]);
 		}
 
 		if (DEBUG) {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class DividerScript : MonoBehaviour {
 
-	Mesh me;
+	Mesh mesh;
 	public List<Vector3> normals = new List<Vector3>();
 	public List<Transform> normalPoints = new List<Transform>();
 
@@ -15,12 +15,12 @@ public class DividerScript : MonoBehaviour {
 
 		// The collected normals are in mesh space. Beam turns them with transform.rotation before
 		// use.
-		me = GetComponent<MeshFilter>().mesh;
-		me.RecalculateNormals();
+		mesh = GetComponent<MeshFilter>().mesh;
+		mesh.RecalculateNormals();
 
-		for(int i = 0; i < me.normals.Length; i++)
+		for(int i = 0; i < mesh.normals.Length; i++)
 		{
-			Vector3 n = me.normals[i];
+			Vector3 n = mesh.normals[i];
 			// Only normals with z == 0 are kept, so only faces parallel to the Z axis count. The
 			// list keeps vertex order with duplicates dropped, and Beam takes the first matching
 			// entries.
@@ -35,7 +35,7 @@ public class DividerScript : MonoBehaviour {
 	}
 
 	Vector3 VerticesMiddle (int a, int b, int c) {
-		return (me.vertices[a] + me.vertices[b] + me.vertices[c]) / 3;
+		return (mesh.vertices[a] + mesh.vertices[b] + mesh.vertices[c]) / 3;
 	}
 
 	public void ResetDivider () {
@@ -66,18 +66,18 @@ public class DividerScript : MonoBehaviour {
 		
 		Vector3 pos = new Vector3 (float.Parse (tab [0]), float.Parse (tab [1]), float.Parse (tab [2]));
 		Vector3 rot = new Vector3 (float.Parse (tab [3]), float.Parse (tab [4]), float.Parse (tab [5]));
-		Vector3 sca = new Vector3 (float.Parse (tab [6]), float.Parse (tab [7]), float.Parse (tab [8]));
-		float dep = float.Parse(tab [9]);
+		Vector3 scale = new Vector3 (float.Parse (tab [6]), float.Parse (tab [7]), float.Parse (tab [8]));
+		float depth = float.Parse(tab [9]);
 		
 		Transform tr = transform;
 		
 		tr.parent.parent = Singleton<LevelUtils>.Instance.levelParent.FindChild ("Dividers");
 		tr.parent.localPosition = pos;
 		tr.parent.localRotation = Quaternion.Euler (rot);
-		tr.localScale = sca;
+		tr.localScale = scale;
 		
 		Vector3 localPos = tr.localPosition;
-		localPos.z = dep;
+		localPos.z = depth;
 		localPos.x = 0;
 		localPos.y = 0;
 		tr.localPosition = localPos;

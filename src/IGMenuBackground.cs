@@ -13,9 +13,9 @@ public class IGMenuBackground : MonoBehaviour {
 	void LateUpdate () {
 		if(!uninit) return;
 					
-		UISprite prite = GetComponent<UISprite>();
+		UISprite sprite = GetComponent<UISprite>();
 		// Centres an 86 by 86 rect on the button: 43 is half of 86.
-		prite.SetRect(
+		sprite.SetRect(
 			button.localPosition.x - 43f, button.localPosition.y - 43f,
 			86f, 86f);
 		

@@ -77,29 +77,29 @@ public class LaserNode : MonoBehaviour {
 		Vector3 originPos = cachedTransform.position;
 		originPos.z = 0f;
 		// The move vector from the current to the eased position is worked out on the z = 0 plane.
-		Vector3 norm = pos - originPos;
+		Vector3 move = pos - originPos;
 
-		Ray r = new Ray(originPos, norm);
+		Ray r = new Ray(originPos, move);
 		
 		
 		// The ray is 0.04 longer than the move, matching the 0.04 gap kept from walls.
-		RaycastHit t = SortRaycastHits(r, Physics.RaycastAll(r, norm.magnitude + 0.04f));
+		RaycastHit hit = SortRaycastHits(r, Physics.RaycastAll(r, move.magnitude + 0.04f));
 		
 		//Check if a collider has been hit
-		if(t.collider != null){
+		if(hit.collider != null){
 			//Infos
-			Vector3 wallRotation = Quaternion.Euler(0f, 0f, 90f) * t.normal;
+			Vector3 wallDirection = Quaternion.Euler(0f, 0f, 90f) * hit.normal;
 			
 			// Keeps only the part of the move that runs along the wall, so the node slides instead
 			// of stopping.
-			Vector3 parallelMove = Vector3.Project(norm, wallRotation);
+			Vector3 parallelMove = Vector3.Project(move, wallDirection);
 			
-			Debug.DrawRay(cachedTransform.position, norm, Color.green);
-			pos = new Ray(t.point + parallelMove, t.normal).GetPoint(0.04f); //Set position at t.point + t.normal change of 0.04f
+			Debug.DrawRay(cachedTransform.position, move, Color.green);
+			pos = new Ray(hit.point + parallelMove, hit.normal).GetPoint(0.04f); //Set position at hit.point + hit.normal change of 0.04f
 					
 			Debug.DrawRay(cachedTransform.position, parallelMove, Color.yellow);
-			Debug.DrawRay(t.point, parallelMove, Color.red);
-			Debug.DrawRay(t.point, wallRotation, Color.cyan);
+			Debug.DrawRay(hit.point, parallelMove, Color.red);
+			Debug.DrawRay(hit.point, wallDirection, Color.cyan);
 		}
 		
 		// The node always sits at z = -0.5, the same depth setTargetPos forces.
@@ -142,25 +142,25 @@ public class LaserNode : MonoBehaviour {
 		 string[] split = s.Split('/');
 	     Vector3 pos = new Vector3(float.Parse(split[0]), float.Parse(split[1]), float.Parse(split[2]));
 			int width = int.Parse(split[3]);
-	     bool lck = bool.Parse(split[4]);
+	     bool isLocked = bool.Parse(split[4]);
 			bool dir = false;
 			//Compatibility before directional
 			if(split.Length > 5){dir = bool.Parse(split[5]);}
 			
 		 
 		 Transform t = transform;
-	     UISprite s2 = GetComponent<UISprite>();
+	     UISprite sprite = GetComponent<UISprite>();
 		
-	     GameObject canh = t.FindChild("CanHandle").gameObject;
-	     canh.SetActive(!lck);
+	     GameObject canHandle = t.FindChild("CanHandle").gameObject;
+	     canHandle.SetActive(!isLocked);
 		
-			locked = lck;
+			locked = isLocked;
 			Directional = dir;
 			
 		 t.parent = Singleton<LevelUtils>.Instance.levelParent.FindChild("LaserNodes");
 		 t.localScale = Vector3.one;
 		
-			s2.SetDimensions(width, width);
+			sprite.SetDimensions(width, width);
 			
 		 t.localPosition = pos;
 			
@@ -180,25 +180,25 @@ public class LaserNode : MonoBehaviour {
 	
 	
 	//Sort Raycast arrays
-	private RaycastHit SortRaycastHits(Ray r, RaycastHit[] rays){
+	private RaycastHit SortRaycastHits(Ray r, RaycastHit[] unsortedHits){
 		// Keeps only Mirror and Node hits, sorted by distance from the ray origin; with none,
 		// returns a hit whose collider is null.
 		System.Collections.Generic.List<RaycastHit> list = new System.Collections.Generic.List<RaycastHit>();
 		
-		for(int i = 0; i < rays.Length; i++){
-			if(rays[i].collider.tag != "Mirror" && rays[i].collider.tag != "Node") continue;
+		for(int i = 0; i < unsortedHits.Length; i++){
+			if(unsortedHits[i].collider.tag != "Mirror" && unsortedHits[i].collider.tag != "Node") continue;
 			
 			bool added = false;
 			for(int j = 0; j < list.Count; j++){
-				if((rays[i].point - r.origin).sqrMagnitude < (list[j].point - r.origin).sqrMagnitude){
-					list.Insert(j, rays[i]);
+				if((unsortedHits[i].point - r.origin).sqrMagnitude < (list[j].point - r.origin).sqrMagnitude){
+					list.Insert(j, unsortedHits[i]);
 					added = true;
 					break;
 				}
 				
 			}
 			if(!added)
-				list.Add(rays[i]);
+				list.Add(unsortedHits[i]);
 			
 		}
 		

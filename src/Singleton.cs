@@ -30,11 +30,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 					
 					if (_instance == null)
 					{  
-						GameObject prefab = new GameObject();
-						_instance = prefab.AddComponent<T>();  
-						prefab.name = "(singleton) " + typeof(T).ToString();  
+						GameObject singletonObject = new GameObject();
+						_instance = singletonObject.AddComponent<T>();  
+						singletonObject.name = "(singleton) " + typeof(T).ToString();  
 						// The created object survives scene loads.
-						DontDestroyOnLoad(prefab);  
+						DontDestroyOnLoad(singletonObject);  
 					}  
 				}
 
