@@ -55,9 +55,9 @@ public class LevelButton : MonoBehaviour {
 	/// A locked level opens the unlock panel with the level id.
 	/// </summary>
 	public void OnLevelSelected(){
-		if(state > 0) //if level is unlocked
+		if(state > LevelState.LOCKED) //if level is unlocked
 		Singleton<LevelMapHandler>.Instance.OnLevelSelected(lvl);
-		else if(state == 0){
+		else if(state == LevelState.LOCKED){
 			Singleton<UnlockLevelPanel>.Instance.Show(lvl.id);	
 		}
 	}
