@@ -41,9 +41,9 @@ public class DividerScript : MonoBehaviour {
 	public void ResetDivider () {
 		// Moves the parent under the level's "Dividers" object and resets its scale and local
 		// position.
-		transform.parent.transform.parent = Singleton<LevelUtils>.Instance.levelParent.FindChild ("Dividers");
-		transform.parent.transform.localScale = Vector3.one;
-		transform.parent.transform.localPosition = Vector3.zero;
+		transform.parent.parent = Singleton<LevelUtils>.Instance.levelParent.FindChild ("Dividers");
+		transform.parent.localScale = Vector3.one;
+		transform.parent.localPosition = Vector3.zero;
 	}
 
 	#region Copy

@@ -29,16 +29,15 @@ public class GameEventHandler : MonoBehaviour {
 		if(!gameEvents.ContainsKey(key)){
 			gameEvents.Add(key, null);
 		}
-		gameEvents[key] = (Callback)Delegate.Combine(gameEvents[key], value);
+		gameEvents[key] = Delegate.Combine(gameEvents[key], value);
 	}
 	
 	/// <summary>
 	/// Removing a handler that was never added leaves the list unchanged.
 	/// </summary>
 	public static void RemoveEventListener(GameEvent key, Callback handler){
-		Delegate d;
-		if(gameEvents.TryGetValue(key, out d)){
-			gameEvents[key] = (Callback)Delegate.Remove(gameEvents[key], handler);
+		if(gameEvents.ContainsKey(key)){
+			gameEvents[key] = Delegate.Remove(gameEvents[key], handler);
 		}
 	}
 	

@@ -25,7 +25,7 @@ public class LevelCompletePanel : Singleton<LevelCompletePanel> {
 		nextLevel.SetActive(id < totalLevelAmount);
 		
 		if(nextLevel.activeSelf)
-		nextLevelButton.SetNextLevel(id++);
+		nextLevelButton.SetNextLevel(id);
 		
 	}
 	
